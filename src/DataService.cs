@@ -394,8 +394,6 @@ public class DataService
             {
                 bignumber *= alphaBetP.GetPrime(param2);
             }
-            qry += string.Format(" {0} > bignumber AND ", bignumber);
-
             // A "?" is tried as every letter in turn: one divisibility test per letter value,
             // joined with OR, so a single row needs to pass only one of them.
             if (inputTiles.Contains("?"))
@@ -417,7 +415,7 @@ public class DataService
             }
             else
             {
-                qry += string.Format("{0}%bignumber=0  ", bignumber);
+                qry += string.Format(" {0} >= bignumber AND {0}%bignumber=0  ", bignumber);
             }
         }
 

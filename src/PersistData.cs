@@ -42,6 +42,7 @@ public class PersistData : MonoBehaviour
 		data.Score = score;
 		data.ShowAds = showAds;
 		data.numberOfPlayedTime = playedTime;
+		data.Level = Level;
 
 		BinaryWriter bw = new BinaryWriter (fs);
 		// The write order must match Load: Score, LangID, ShowAds, numberOfPlayedTime, Level.

@@ -17,6 +17,7 @@ public class StartUp : MonoBehaviour {
 	void Start () {
 	
 		CurrentMode = GameMode.GameModeEnum.Nothing;
+		EnableAds ();
 	}
 
 

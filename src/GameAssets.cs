@@ -1,0 +1,16 @@
+using Soomla.Store;
+
+/// <summary>
+/// The store's goods: one lifetime good that removes the ads.
+/// </summary>
+public class GameAssets : IStoreAssets
+{
+	public const string NO_ADS_PRODUCT_ID = "no_ads";
+
+	public static LifetimeVG NO_ADS_LTVG = new LifetimeVG("No Ads", NO_ADS_PRODUCT_ID);
+
+	public VirtualGood[] GetGoods()
+	{
+		return new VirtualGood[] { NO_ADS_LTVG };
+	}
+}

@@ -1,0 +1,10 @@
+public class GameMode
+{
+	public enum GameModeEnum
+	{
+		Nothing,
+		Solo,
+		Practice,
+		Multi
+	}
+}
