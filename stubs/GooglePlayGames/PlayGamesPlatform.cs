@@ -1,7 +1,7 @@
 // Stand-in for the Play Games plug-in (sign-in, leaderboards, real-time rooms), which needs the
 // Play Games service: sign-in succeeds as this machine's user, leaderboards keep the scores reported
-// in this run, and a quick game opens a room with one opponent whose messages come from the player's
-// `peer` command.
+// in this run, and a quick game opens a room that one opponent joins a second later, whose messages
+// come from the player's `peer` command.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,8 +77,11 @@ namespace GooglePlayGames.BasicApi.Multiplayer
     {
         /// <summary>Whether the local player's id sorts before the opponent's (the player's --seat).</summary>
         public static bool LocalSortsFirst = true;
+        /// <summary>The opponent joins this long after the room opens.</summary>
+        const float JoinDelay = 1f;
         RealTimeMultiplayerListener listener;
-        bool connected;
+        bool open, connected;
+        float opened;
 
         Participant Opponent => new Participant { ParticipantId = LocalSortsFirst ? "p2" : "p1", DisplayName = "Opponent" };
 
@@ -87,12 +90,20 @@ namespace GooglePlayGames.BasicApi.Multiplayer
             this.listener = listener;
             Device.Show("room", string.Format("variation {0}, with {1}", variation, Opponent.DisplayName));
             listener.OnRoomSetupProgress(50);
-            connected = true;
-            listener.OnRoomConnected(true);
-            listener.OnPeersConnected(new[] { Opponent.ParticipantId });
+            open = true;
+            opened = Time.time;
         }
 
-        public bool IsRoomConnected() => connected;
+        public bool IsRoomConnected()
+        {
+            if (open && !connected && Time.time >= opened + JoinDelay)
+            {
+                connected = true;
+                listener.OnRoomConnected(true);
+                listener.OnPeersConnected(new[] { Opponent.ParticipantId });
+            }
+            return connected;
+        }
 
         public Participant GetSelf() => new Participant { ParticipantId = LocalSortsFirst ? "p1" : "p2", DisplayName = PlayGamesPlatform.Instance.localUser.userName };
 
@@ -109,7 +120,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
         public void LeaveRoom()
         {
-            connected = false;
+            open = connected = false;
             Device.Show("room", "left");
             listener?.OnLeftRoom();
         }
