@@ -34,3 +34,28 @@ static class Game
 
     public static string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
 }
+
+/// <summary>Plays the letters of the game scene by tapping them, as a user does.</summary>
+static class Play
+{
+    public static MainOps Ops => Game.Script<MainOps>("Game");
+    public static string Word => (string)Game.Field(Ops, "currentCorrectWord");
+    public static string Typed => (string)Game.Field(Ops, "currentWord");
+    public static List<WordObject> Letters => (List<WordObject>)Game.Field(Ops, "lstWordGameObjects");
+
+    public static string Tap(GameObject letter)
+    {
+        var p = Camera.main.WorldToScreenPoint(letter.transform.position);
+        return Player.Do(FormattableString.Invariant($"tap {p.x} {p.y}"));
+    }
+
+    public static string Tap(char letter) => Tap(Letters.First(w => w.isOnShelf == 0 && w.theChar == letter).gameObj);
+
+    /// <summary>Taps the word's letters after the first, which the train already holds, and swipes right.</summary>
+    public static string Send(string word)
+    {
+        foreach (var c in word.Substring(1))
+            Tap(c);
+        return Player.Do("swipe right");
+    }
+}
