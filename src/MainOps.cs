@@ -626,8 +626,8 @@ public class MainOps : MonoBehaviour
     void Awake ()
     {
         Screen.sleepTimeout = 200;
-        LoadButtonAndLabel();
         GetSetScore();
+        LoadButtonAndLabel();
         DisplayLevel();
         LoadResources();
         LoadTrainWindow();

@@ -1,0 +1,150 @@
+using System.Text;
+using Assets.Scripts;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi.Multiplayer;
+using UnityEngine;
+
+public class MultiplayerTests
+{
+    const string Board = "leaderboard YOUR_LEADERBOARD_ID";
+
+    static string Sent => Device.Lines["sent to opponent"];
+
+    static string Queue(string word) => string.Concat(Enumerable.Repeat(word + ";", 100)) + ";QueueList;Bob";
+
+    /// <summary>Opens a match from the menu, with this player's id sorting first or second.</summary>
+    static string Match(bool first, int language = 1, int savedScore = 0)
+    {
+        RealTimeMultiplayerClient.LocalSortsFirst = first;
+        Game.Start(language: language, saved: true);
+        PersistData.score = savedScore;
+        PersistData.Save();
+        Player.Do("load Start");
+        MultiplayerController.Instance.ReceivedMsg = "last match";
+        Assert.StartsWith("== Multiplay ==", Player.Do("click MultiPlayer"));
+        return Player.Do("wait 1");
+    }
+
+    static string ShownBoard()
+    {
+        PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+        return Device.Lines[Board];
+    }
+
+    static string EndDialog()
+    {
+        Player.Do("wait 181");
+        return Game.Text("ConfirmText");
+    }
+
+    [Fact]
+    public void SeatedFirstDealsTheQueueExchangesWordsAndEndsWithTheResult()
+    {
+        try
+        {
+            Assert.StartsWith("== wordse ==", Match(first: true));
+            var name = PlayGamesPlatform.Instance.localUser.userName;
+            Assert.Matches("^([A-Z]+;){100};QueueList;" + name + "$", Sent);
+            Assert.StartsWith(Play.Word + ";", Sent);
+            Assert.Equal("variation 1, with Opponent", Device.Lines["room"]);
+
+            Player.Do("peer Bob:OppName");
+            Assert.Equal("Bob", Game.Text("Hint3"));
+            Player.Do("peer ACT;CAT;1");
+            Assert.Contains("CAT(5)", Game.Text("ScrollView3Text"));
+            Assert.Contains("ACT", Game.Text("ScrollView1Text"));
+
+            var word = Play.Word;
+            var points = new EnglishAlphabetProvider().GetPoint(word);
+            Play.Send(word);
+            Assert.Equal(string.Format("{0};{1};{2}", new string(word.OrderBy(c => c).ToArray()), word, points), Sent);
+            Assert.Equal("Best: " + points, Game.Text("BestScore"));
+            Assert.Equal(points, PersistData.Load().Score);
+
+            Assert.Equal("Win :)" + Environment.NewLine + "Score: " + points, EndDialog());
+            Assert.StartsWith("== Start ==", Player.Do("click BackToMainMenu"));
+            Player.Do("click LeaderBoard");
+            Assert.Contains(points.ToString(), Device.Lines[Board].Split(", "));
+        }
+        finally
+        {
+            RealTimeMultiplayerClient.LocalSortsFirst = true;
+        }
+    }
+
+    [Fact]
+    public void SeatedSecondWaitsForTheQueueThenPlaysItAndSendsItsName()
+    {
+        try
+        {
+            Match(first: false, language: 3);
+            Assert.Equal("variation 3, with Opponent", Device.Lines["room"]);
+            Assert.Empty(Play.Letters);
+            Assert.Equal(string.Empty, Game.Text("Clock"));
+
+            Player.Do("peer " + Queue("ÆRØBO"));
+
+            Assert.Equal("ÆRØBO", Play.Word);
+            Assert.Equal("Bob", Game.Text("Hint3"));
+            Assert.Equal(PlayGamesPlatform.Instance.localUser.userName + ":OppName", Sent);
+            Assert.Equal("180", Game.Text("Clock"));
+            // Æ and Ø come from the letters named 1a and 2o.
+            Play.Send("ÆRØBO");
+            Assert.Contains("ÆRØBO(" + new DanishAlphabetProvider().GetPoint("ÆRØBO") + ")", Game.Text("ScrollView2Text"));
+        }
+        finally
+        {
+            RealTimeMultiplayerClient.LocalSortsFirst = true;
+        }
+    }
+
+    [Fact]
+    public void TheEndDialogComparesWithTheOpponentsLastScore()
+    {
+        Match(first: true);
+        Assert.Equal("Score: 0", EndDialog());
+
+        Match(first: true);
+        Player.Do("peer ACT;CAT;5");
+        Assert.Equal("Lost :(" + Environment.NewLine + "Score:0", EndDialog());
+
+        Match(first: true);
+        Player.Do("peer ACT;CAT;0");
+        Assert.Equal("Deuce", EndDialog());
+    }
+
+    [Fact]
+    public void ABestScoreIsSavedAndReportedOnlyWhenBeaten()
+    {
+        Match(first: true, savedScore: 1000);
+        Assert.Equal("Best: 1000", Game.Text("BestScore"));
+        var board = ShownBoard();
+
+        Play.Send(Play.Word);
+
+        Assert.StartsWith("Score: ", Game.Text("Score"));
+        Assert.Equal(1000, PersistData.Load().Score);
+        Assert.Equal("Best: 1000", Game.Text("BestScore"));
+        Assert.Equal(board, ShownBoard());
+    }
+
+    [Fact]
+    public void LeavingTheRoomReturnsToTheMenuAndSigningOutIsSeen()
+    {
+        RealTimeMultiplayerClient.LocalSortsFirst = true;
+        Game.Start();
+        Player.Do("click MultiPlayer");
+        Assert.StartsWith("== Start ==", Player.Do("gui Main menu"));
+        Assert.Equal("left", Device.Lines["room"]);
+        Assert.False(MultiplayerController.Instance.IsConnectedToRoom());
+
+        Match(first: true);
+        Assert.Equal(string.Empty, MultiplayerController.Instance.ReceivedMsg);
+        Assert.StartsWith("== Start ==", Player.Do("click BackToMainMenu"));
+        Assert.False(MultiplayerController.Instance.IsConnectedToRoom());
+
+        Assert.True(MultiplayerController.Instance.IsAuthenticated());
+        MultiplayerController.Instance.SignOut();
+        Assert.False(MultiplayerController.Instance.IsAuthenticated());
+    }
+}
