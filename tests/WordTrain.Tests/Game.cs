@@ -22,6 +22,7 @@ static class Game
         PlayGamesPlatform.Instance.RealTime.LeaveRoom();
         MultiplayerController.Instance.ReceivedMsg = string.Empty;
         Device.Lines.Clear();
+        GoogleMobileAdsScript.bannerView = null;
         if (saved)
             PersistData.Save();
         return Player.Do("load " + scene);
