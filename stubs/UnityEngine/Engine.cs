@@ -57,7 +57,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => touches[index];
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
 
-        public static void SetTouch(Vector2 position, TouchPhase phase)
+        internal static void SetTouch(Vector2 position, TouchPhase phase)
         {
             touches.Clear();
             touches.Add(new Touch { position = position, phase = phase });

@@ -136,7 +136,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject?.transform;
-        public string tag => gameObject.tag;
         public override string name { get => gameObject?.name; set => gameObject.name = value; }
         internal override bool Alive => !destroyed && gameObject is not null && gameObject.Alive;
 

@@ -98,7 +98,7 @@ namespace UnityEngine
         static Vector3 ScreenPoint(GameObject o) =>
             Camera.main.WorldToScreenPoint(o.transform.position + (o.GetComponent<Collider2D>()?.offset ?? Vector2.zero));
 
-        public static string ScreenText()
+        static string ScreenText()
         {
             var s = new StringBuilder("== " + Scene.Name + " ==\n");
             foreach (var o in Scene.Objects.Where(o => o.activeInHierarchy))
