@@ -60,6 +60,11 @@ public class GameTests
     {
         Game.Start(language: 1, saved: true);
         Player.Do("click SinglePlay");
+        var required = int.Parse(Game.Text("BestScore").Replace("Req. Points: ", ""));
+        var word = Play.Word;
+        Play.Send(word);
+        if (English.GetPoint(word) < required)
+            Assert.Equal("Req. Points: " + (required - English.GetPoint(word)), Game.Text("BestScore"));
 
         for (int i = 0; i < 11 && Game.Text("LevelNumber") == "Level 1"; i++)
             Play.Send(Play.Word);
