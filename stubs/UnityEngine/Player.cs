@@ -40,7 +40,6 @@ namespace UnityEngine
             {
                 case "load":
                     Directory.CreateDirectory(Application.persistentDataPath);
-                    SceneManagement.SceneManager.LoadScene(rest);
                     Scene.Load(rest);
                     break;
                 case "click":
