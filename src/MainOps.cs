@@ -313,7 +313,7 @@ public class MainOps : MonoBehaviour
             {
                 if (!myCurrentListDict.ContainsKey(strStatusOthers[0]))
                 {
-                    if (!myWordAndOpp.Contains(SortedLetters(currentCorrectWord)))
+                    if (!myWordAndOpp.Contains(strStatusOthers[0]))
                     {
                         myWordAndOpp.Insert(0, strStatusOthers[0]);
                     }
@@ -365,7 +365,7 @@ public class MainOps : MonoBehaviour
     {
         if (CheckValidWord())
         {
-            Tip.text = string.Empty;
+            Tip.text = tipword;
             UpdateListScrollView();
             RefreshWord();
             MoveTrainAndLetterForward();

@@ -76,11 +76,12 @@ public class PersistData : MonoBehaviour
 			if (data == null)
 				return null;
 
-			// Only langID, score and showAds are copied back to the statics. playedTime and Level
-			// are left for the caller to set.
+			// langID, score, showAds and Level are copied back to the statics. playedTime
+			// is left for the caller to set.
 			langID = data.LangID;
 			score = data.Score ;
 			showAds =data.ShowAds;
+			Level = data.Level;
 
 			return data;
 

@@ -49,6 +49,7 @@ public class GameTests
         var score = Game.Text("Score");
         Play.Send(Cheapest(firstWord));
         Assert.Equal(score, Game.Text("Score"));
+        Assert.Equal("Already used. 0 point", Game.Text("Tip"));
 
         Assert.StartsWith("== wordse ==", Player.Do("click HideDialogEnd"));
         Assert.StartsWith("== Level ==", Player.Do("click Restart"));
@@ -71,6 +72,21 @@ public class GameTests
 
         Assert.Equal("Level 2", Game.Text("LevelNumber"));
         Assert.Equal(2, PersistData.Load().Level);
+    }
+
+    [Fact]
+    public void SoloStartsAtTheSavedLevelAndTheMenuKeepsIt()
+    {
+        Game.Start("Start");
+        PersistData.score = 42; PersistData.langID = 2; PersistData.playedTime = 7; PersistData.Level = 3;
+        PersistData.Save();
+        PersistData.Level = 1;
+
+        Player.Do("load Loading");
+        Assert.Equal(3, PersistData.Load().Level);
+        Player.Do("click SinglePlay");
+
+        Assert.Equal("Level 3", Game.Text("LevelNumber"));
     }
 
     [Fact]

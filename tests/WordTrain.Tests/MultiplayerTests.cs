@@ -98,6 +98,37 @@ public class MultiplayerTests
         }
     }
 
+    /// <summary>A Swedish match dealt by the opponent, all SOLEN, in which the opponent has sent SOLEN.</summary>
+    static void OpponentSentSolen()
+    {
+        Match(first: false, language: 0);
+        Player.Do("peer " + Queue("SOLEN"));
+        Player.Do("peer ELNOS;SOLEN;7");
+    }
+
+    [Fact]
+    public void EachWordTheOpponentSendsIsListed()
+    {
+        OpponentSentSolen();
+
+        Player.Do("peer AKT;TAK;5");
+
+        Assert.Contains("TAK(", Game.Text("ScrollView3Text"));
+        Assert.Contains("SOLEN(", Game.Text("ScrollView3Text"));
+    }
+
+    [Fact]
+    public void AWordTheOpponentUsedScoresNothingAndSaysSo()
+    {
+        OpponentSentSolen();
+        var score = Game.Text("Score");
+
+        Play.Send("SOLEN");
+
+        Assert.Equal(score, Game.Text("Score"));
+        Assert.Equal("Used by others. 0 point", Game.Text("Tip"));
+    }
+
     [Fact]
     public void TheEndDialogComparesWithTheOpponentsLastScore()
     {

@@ -35,6 +35,17 @@ public class WordDataTests
     }
 
     [Fact]
+    public void TheSwedishWIsALetterOfItsOwn()
+    {
+        Game.Start("Lookup");
+        Player.Do("type Tiles WAT");
+
+        Player.Do("click SearchButtonClicked");
+
+        Assert.StartsWith("Founded 0 ", Game.Text("StatusText"));
+    }
+
+    [Fact]
     public void TheSearchKeepsTheBoardRunStartEndLengthAndWildcardRules()
     {
         var ds = English();
