@@ -84,10 +84,11 @@ namespace UnityEngine
             var settled = 0;
             for (int frames = 0; settled < 2 && frames < 10; frames++)
             {
-                var before = Scene.Name;
+                var before = Scene.loads;
                 Scene.Frame();
-                settled = Scene.Name == before ? settled + 1 : 0;
+                settled = Scene.loads == before ? settled + 1 : 0;
             }
+            GUI.pressed = null;
             return ScreenText();
         }
 

@@ -28,6 +28,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static string Name, pending;
+        internal static int loads;
 
         internal static void Add(GameObject o) => Objects.Add(o);
         internal static void Remove(GameObject o) => Objects.Remove(o);
@@ -65,13 +66,7 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Step(Coroutine co)
-        {
-            if (!co.routine.MoveNext())
-                return false;
-            co.resumeAt = co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
-            return true;
-        }
+        internal static bool Step(Coroutine co) => co.routine.MoveNext();
 
         internal static Coroutine Run(Coroutine co)
         {
@@ -89,7 +84,7 @@ namespace UnityEngine
             foreach (var b in Behaviours().Where(b => b.started && b.Alive))
                 Call(b, "Update");
             foreach (var co in coroutines.ToList())
-                if (!co.owner.Alive || co.startedFrame < Time.frameCount && Time.time >= co.resumeAt && !Step(co))
+                if (!co.owner.Alive || co.startedFrame < Time.frameCount && !Step(co))
                     coroutines.Remove(co);
             GUI.lines.Clear();
             foreach (var b in Behaviours().Where(b => b.Alive))
@@ -110,6 +105,7 @@ namespace UnityEngine
             coroutines.Clear();
             GUI.lines.Clear();
             Name = sceneName;
+            loads++;
             var wiring = new List<(Component, string, string)>();
             foreach (var line in lines.Where(l => l.Trim().Length > 0 && !l.StartsWith("#")))
             {

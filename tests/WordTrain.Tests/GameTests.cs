@@ -72,6 +72,14 @@ public class GameTests
 
         Assert.Equal("Level 2", Game.Text("LevelNumber"));
         Assert.Equal(2, PersistData.Load().Level);
+
+        // Level 2 is played in wordse, which reloads itself for level 3.
+        var screen = string.Empty;
+        for (int i = 0; i < 12 && Game.Text("LevelNumber") == "Level 2"; i++)
+            screen = Play.Send(Play.Word);
+        Assert.Contains("Text LevelNumber: Level 3\n", screen);
+        Assert.Matches("Text Objective: Objective: Collect [1-9]", screen);
+        Assert.Contains("object " + Play.Letters[0].gameObj.name + " at", screen);
     }
 
     [Fact]
