@@ -6,14 +6,25 @@ using UnityEngine;
 
 /// <summary>
 /// Runs the game through its player, as a user does, from a fresh data folder, with the statics
-/// that outlive a scene set back to a new run's.
+/// that outlive a scene set back to a new run's. Each data folder is removed when the next one is
+/// made, and the last when the run ends.
 /// </summary>
 static class Game
 {
+    static string folder;
+
+    static Game() => AppDomain.CurrentDomain.ProcessExit += (sender, e) => RemoveFolder();
+
+    static void RemoveFolder()
+    {
+        if (folder != null)
+            Directory.Delete(folder, true);
+    }
+
     public static string Start(string scene = "Loading", int language = 0, bool saved = false)
     {
-        Application.persistentDataPath = Directory.CreateTempSubdirectory("wordtrain").FullName;
-        Application.platform = RuntimePlatform.Android;
+        RemoveFolder();
+        Application.persistentDataPath = folder = Directory.CreateTempSubdirectory("wordtrain").FullName;
         PersistData.langID = language; PersistData.score = 0; PersistData.showAds = 1; PersistData.playedTime = 0; PersistData.Level = 1;
         WordSettings.currentSelectLanguage = language;
         StartUp.CurrentMode = GameMode.GameModeEnum.Nothing;

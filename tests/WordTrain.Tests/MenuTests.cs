@@ -1,3 +1,4 @@
+using System.Reflection;
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
@@ -111,6 +112,8 @@ public class MenuTests
         finally
         {
             SoomlaStore.Billing = unpaid;
+            var balances = (Dictionary<string, int>)typeof(StoreInventory).GetField("balances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            balances.Remove(GameAssets.NO_ADS_LTVG.ItemId);
         }
     }
 

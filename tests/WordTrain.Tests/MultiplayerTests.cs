@@ -25,9 +25,10 @@ public class MultiplayerTests
         return Player.Do("wait 1");
     }
 
+    /// <summary>The board that the menu's LeaderBoard button shows.</summary>
     static string ShownBoard()
     {
-        PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+        Player.Do("click LeaderBoard");
         return Device.Lines[Board];
     }
 
@@ -147,34 +148,49 @@ public class MultiplayerTests
     [Fact]
     public void ABestScoreIsSavedAndReportedOnlyWhenBeaten()
     {
+        Game.Start();
+        var board = ShownBoard();
         Match(first: true, savedScore: 1000);
         Assert.Equal("Best: 1000", Game.Text("BestScore"));
-        var board = ShownBoard();
 
         Play.Send(Play.Word);
 
         Assert.StartsWith("Score: ", Game.Text("Score"));
         Assert.Equal(1000, PersistData.Load().Score);
         Assert.Equal("Best: 1000", Game.Text("BestScore"));
+        Player.Do("click BackToMainMenu");
         Assert.Equal(board, ShownBoard());
     }
 
     [Fact]
-    public void LeavingTheRoomReturnsToTheMenuAndSigningOutIsSeen()
+    public void LeavingTheRoomReturnsToTheMenu()
     {
         RealTimeMultiplayerClient.LocalSortsFirst = true;
         Game.Start();
         Player.Do("click MultiPlayer");
         Assert.StartsWith("== Start ==", Player.Do("gui Main menu"));
         Assert.Equal("left", Device.Lines["room"]);
+        // The opponent would have joined by now, had the room been kept.
+        Assert.StartsWith("== Start ==", Player.Do("wait 1"));
         Assert.False(MultiplayerController.Instance.IsConnectedToRoom());
 
         Match(first: true);
         Assert.Equal(string.Empty, MultiplayerController.Instance.ReceivedMsg);
         Assert.StartsWith("== Start ==", Player.Do("click BackToMainMenu"));
         Assert.False(MultiplayerController.Instance.IsConnectedToRoom());
+    }
 
+    [Fact]
+    public void TheLeaderBoardButtonSignsInAndShowsTheScoresReportedInThisRun()
+    {
+        Game.Start();
+        Assert.False(MultiplayerController.Instance.IsAuthenticated());
+
+        ShownBoard();
         Assert.True(MultiplayerController.Instance.IsAuthenticated());
+        MultiplayerController.Instance.ReportScore(4321);
+
+        Assert.Contains("4321", ShownBoard().Split(", "));
         MultiplayerController.Instance.SignOut();
         Assert.False(MultiplayerController.Instance.IsAuthenticated());
     }
