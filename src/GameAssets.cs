@@ -5,9 +5,9 @@ using Soomla.Store;
 /// </summary>
 public class GameAssets : IStoreAssets
 {
-	public const string NO_ADS_PRODUCT_ID = "no_ads";
+	public const string NoAdsProductId = "no_ads";
 
-	public static LifetimeVG NO_ADS_LTVG = new LifetimeVG("No Ads", NO_ADS_PRODUCT_ID);
+	public static LifetimeVG NO_ADS_LTVG = new LifetimeVG(NoAdsProductId);
 
 	public VirtualGood[] GetGoods()
 	{

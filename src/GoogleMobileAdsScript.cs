@@ -8,13 +8,13 @@ public class GoogleMobileAdsScript : MonoBehaviour
 {
 	public static BannerView bannerView;
 
-	private const string adUnitId = "YOUR_AD_UNIT_ID";
+	private const string AdUnitId = "YOUR_AD_UNIT_ID";
 
 	void Awake()
 	{
 		if (bannerView == null)
 		{
-			bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
+			bannerView = new BannerView(AdUnitId, AdSize.Banner, AdPosition.Bottom);
 			bannerView.LoadAd(new AdRequest());
 			bannerView.Hide();
 		}

@@ -8,7 +8,7 @@ public class SwipeDetector : MonoBehaviour
 {
 	public static int mMessageIndex;
 
-	private const float minSwipeDistance = 100f;
+	private const float MinSwipeDistance = 100f;
 	private Vector2 startPos;
 
 	void Update()
@@ -24,7 +24,7 @@ public class SwipeDetector : MonoBehaviour
 		else if (touch.phase == TouchPhase.Ended)
 		{
 			Vector2 swipe = touch.position - startPos;
-			if (Mathf.Abs(swipe.x) < minSwipeDistance && Mathf.Abs(swipe.y) < minSwipeDistance)
+			if (Mathf.Abs(swipe.x) < MinSwipeDistance && Mathf.Abs(swipe.y) < MinSwipeDistance)
 				return;
 
 			if (Mathf.Abs(swipe.x) > Mathf.Abs(swipe.y))

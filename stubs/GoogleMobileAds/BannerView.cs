@@ -25,7 +25,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => client.LoadAd(request);
         public void Show() => client.ShowBannerView();
         public void Hide() => client.HideBannerView();
-        public void Destroy() => client.DestroyBannerView();
     }
 }
 

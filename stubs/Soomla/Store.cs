@@ -9,15 +9,14 @@ namespace Soomla.Store
 {
     public class VirtualGood
     {
-        public string Name { get; }
         public string ItemId { get; }
-        public VirtualGood(string name, string itemId) { Name = name; ItemId = itemId; }
+        public VirtualGood(string itemId) { ItemId = itemId; }
     }
 
     /// <summary>A good bought once and kept for ever, such as "no ads".</summary>
     public class LifetimeVG : VirtualGood
     {
-        public LifetimeVG(string name, string itemId) : base(name, itemId) { }
+        public LifetimeVG(string itemId) : base(itemId) { }
     }
 
     public interface IStoreAssets
@@ -69,14 +68,12 @@ namespace Soomla.Store
 
         public static void BuyItem(string itemId, string payload)
         {
-            if (!SoomlaStore.Goods.TryGetValue(itemId, out var good))
-                StoreEvents.Failed("the store does not know " + itemId);
-            else if (!SoomlaStore.Billing.Purchase(itemId, out var failure))
+            if (!SoomlaStore.Billing.Purchase(itemId, out var failure))
                 StoreEvents.Failed(failure);
             else
             {
                 balances[itemId] = GetItemBalance(itemId) + 1;
-                StoreEvents.Purchased(good, payload);
+                StoreEvents.Purchased(SoomlaStore.Goods[itemId], payload);
             }
         }
     }

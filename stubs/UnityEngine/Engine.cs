@@ -10,12 +10,12 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, WP8Player }
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, OSXWebPlayer, WindowsEditor, IPhonePlayer, Android, WP8Player }
 
     public static class Application
     {
-        /// <summary>The game's target; tests may set another.</summary>
-        public static RuntimePlatform platform = RuntimePlatform.Android;
+        /// <summary>The game's target.</summary>
+        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "wordtrain");
         public static string dataPath = Path.Combine(AppContext.BaseDirectory, "Assets");
 
@@ -39,7 +39,7 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {
@@ -79,8 +79,7 @@ namespace UnityEngine
 
     public class WaitForSeconds
     {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+        public WaitForSeconds(float seconds) { }
     }
 
     public class Texture2D : Object { }

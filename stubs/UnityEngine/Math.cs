@@ -1,7 +1,6 @@
 // Stand-in for the game engine's value types (Vector2, Vector3, Rect, Bounds, Color, Mathf):
 // only the members the scripts use.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -13,7 +12,6 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
     }
 
     public struct Vector3
@@ -42,8 +40,6 @@ namespace UnityEngine
             t = Math.Clamp(t, 0f, 1f);
             return a + (b - a) * t;
         }
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
     }
 
     public struct Rect

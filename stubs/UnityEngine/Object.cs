@@ -28,17 +28,11 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object other) => other is Object o ? this == o : other is null && this == null;
         public override int GetHashCode() => serial;
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            if (original is GameObject go)
-                return (T)(Object)go.Clone(null);
-            throw new NotSupportedException("Instantiate copies GameObjects only");
-        }
+        public static GameObject Instantiate(GameObject original) => original.Clone(null);
 
         public static void Destroy(Object obj)
         {
@@ -166,7 +160,6 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
-        internal float resumeAt;
         internal int startedFrame;
     }
 
