@@ -178,7 +178,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var co = new Coroutine { routine = routine, owner = this, startedFrame = Time.frameCount };
-            return Scene.Step(co) ? Scene.Run(co) : null;
+            return co.routine.MoveNext() ? Scene.Run(co) : null;
         }
     }
 

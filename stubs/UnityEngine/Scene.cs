@@ -66,8 +66,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Step(Coroutine co) => co.routine.MoveNext();
-
         internal static Coroutine Run(Coroutine co)
         {
             coroutines.Add(co);
@@ -84,7 +82,7 @@ namespace UnityEngine
             foreach (var b in Behaviours().Where(b => b.started && b.Alive))
                 Call(b, "Update");
             foreach (var co in coroutines.ToList())
-                if (!co.owner.Alive || co.startedFrame < Time.frameCount && !Step(co))
+                if (!co.owner.Alive || co.startedFrame < Time.frameCount && !co.routine.MoveNext())
                     coroutines.Remove(co);
             GUI.lines.Clear();
             foreach (var b in Behaviours().Where(b => b.Alive))

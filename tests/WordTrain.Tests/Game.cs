@@ -55,6 +55,9 @@ static class Play
     public static string Typed => (string)Game.Field(Ops, "currentWord");
     public static List<WordObject> Letters => (List<WordObject>)Game.Field(Ops, "lstWordGameObjects");
 
+    /// <summary>A word's letters in order: its key in the word lists and the status messages.</summary>
+    public static string Sorted(string word) => new string(word.OrderBy(c => c).ToArray());
+
     public static string Tap(GameObject letter)
     {
         var p = Camera.main.WorldToScreenPoint(letter.transform.position);

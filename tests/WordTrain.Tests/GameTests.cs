@@ -6,8 +6,6 @@ public class GameTests
 {
     static readonly EnglishAlphabetProvider English = new EnglishAlphabetProvider();
 
-    static string Sorted(string word) => new string(word.OrderBy(c => c).ToArray());
-
     [Fact]
     public void PracticeScoresASentWordListsItAndHintsOtherWords()
     {
@@ -19,7 +17,7 @@ public class GameTests
         Play.Send(word);
 
         Assert.Equal("Score: " + English.GetPoint(word), Game.Text("Score"));
-        Assert.Contains(Sorted(word), Game.Text("ScrollView1Text"));
+        Assert.Contains(Play.Sorted(word), Game.Text("ScrollView1Text"));
         Assert.Contains(word + "(" + English.GetPoint(word) + ")", Game.Text("ScrollView2Text"));
         Assert.Contains(word + "(", Game.Text("ScrollView3Text"));
         Assert.Equal(word[word.Length - 1], Play.Word[0]);

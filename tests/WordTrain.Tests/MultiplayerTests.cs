@@ -58,7 +58,7 @@ public class MultiplayerTests
             var word = Play.Word;
             var points = new EnglishAlphabetProvider().GetPoint(word);
             Play.Send(word);
-            Assert.Equal(string.Format("{0};{1};{2}", new string(word.OrderBy(c => c).ToArray()), word, points), Sent);
+            Assert.Equal(string.Format("{0};{1};{2}", Play.Sorted(word), word, points), Sent);
             Assert.Equal("Best: " + points, Game.Text("BestScore"));
             Assert.Equal(points, PersistData.Load().Score);
 
