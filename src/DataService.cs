@@ -30,6 +30,7 @@ public class DataService
             {
             }
             File.WriteAllBytes(dbPath, loadDb.bytes);
+            loadDb.Dispose();
 
             Debug.Log("Database written");
         }
@@ -136,7 +137,7 @@ public class DataService
                 // Prefix match. The first matching row in table order is returned, not the
                 // shortest or an exact match, and null when none match.
                 var sw = _connection.Table<wordlist_se>().Where(x => x.theword.StartsWith(word)).FirstOrDefault();
-                Debug.Log("wordx " + sw.theword);
+                Debug.Log("wordx " + sw?.theword);
                 return sw;
             case (int)LanguageEnum.US:
                 return _connection.Table<wordlist_enus>().Where(x => x.theword.StartsWith(word)).FirstOrDefault();
@@ -166,7 +167,7 @@ public class DataService
                 if (string.IsNullOrEmpty(startWith))
                 {
                     var sweLenth = _connection.Table<wordlist_se>().Count();
-                    randId = new System.Random().Next(1, sweLenth);
+                    randId = new System.Random().Next(1, sweLenth + 1);
                 }
                 else
                 {
@@ -182,7 +183,7 @@ public class DataService
                 if (string.IsNullOrEmpty(startWith))
                 {
                     var usLenth = _connection.Table<wordlist_enus>().Count();
-                    randId = new System.Random().Next(1, usLenth);
+                    randId = new System.Random().Next(1, usLenth + 1);
                 }
                 else
                 {
@@ -194,7 +195,7 @@ public class DataService
                 if (string.IsNullOrEmpty(startWith))
                 {
                     var nlLength = _connection.Table<wordlist_nl>().Count();
-                    randId = new System.Random().Next(1, nlLength);
+                    randId = new System.Random().Next(1, nlLength + 1);
                 }
                 else
                 {
@@ -206,7 +207,7 @@ public class DataService
                 if (string.IsNullOrEmpty(startWith))
                 {
                     var lenth = _connection.Table<wordlist_dk>().Count();
-                    randId = new System.Random().Next(1, lenth);
+                    randId = new System.Random().Next(1, lenth + 1);
                 }
                 else
                 {
@@ -218,7 +219,7 @@ public class DataService
                 if (string.IsNullOrEmpty(startWith))
                 {
                     var lenth = _connection.Table<wordlist_no>().Count();
-                    randId = new System.Random().Next(1, lenth);
+                    randId = new System.Random().Next(1, lenth + 1);
                 }
                 else
                 {

@@ -318,13 +318,13 @@ public class MainOps : MonoBehaviour
                         myWordAndOpp.Insert(0, strStatusOthers[0]);
                     }
 
-                    myOpponentListDict.Add(strStatusOthers[0], strStatusOthers[1]);
+                    myOpponentListDict[strStatusOthers[0]] = strStatusOthers[1];
                 }
                 else
                 {
                     if (myCurrentListDict[strStatusOthers[0]] != strStatusOthers[1])
                     {
-                        myOpponentListDict.Add(strStatusOthers[0], strStatusOthers[1]);
+                        myOpponentListDict[strStatusOthers[0]] = strStatusOthers[1];
                     }
                 }
                 UpdateListScrollView();
@@ -974,6 +974,7 @@ public class MainOps : MonoBehaviour
                     currentCorrectWord = w.theword;
                     currentWordQueue.Enqueue(w.theword );
                 }
+                currentCorrectWord = currentWordQueue.Dequeue();
                 logg.WriteToLog(string.Format("Min {0} aver {1} max {2}",minPointQueue,averPointQueue, maxPointQueue));
                 SetObjectiveText();
             }
@@ -1111,6 +1112,7 @@ public class MainOps : MonoBehaviour
 
     void RefreshWord()
     {
+        bool scored = string.IsNullOrEmpty(tipword);
         tipword = string.Empty;
         lastWord = currentWord;
         lastCorrectWord = currentCorrectWord;
@@ -1129,7 +1131,10 @@ public class MainOps : MonoBehaviour
         }
         if (StartUp.CurrentMode == GameMode.GameModeEnum.Solo)
         {
-            requiredPoints = requiredPoints - CountPoint(lastWord);
+            if (scored)
+            {
+                requiredPoints = requiredPoints - CountPoint(lastWord);
+            }
             bestScoreText.text = string.Format("Req. Points: {0}", requiredPoints);
             WordsCountDown.text = string.Format("Words: {0}", currentWordQueue.Count);
         }
@@ -1190,7 +1195,7 @@ public class MainOps : MonoBehaviour
             {//Not used yet
                 currentScore = CountPoint(w.theword) + currentScore;
                 currentScoreLabel = string.Format("Score: {0}", currentScore);
-                myCurrentListDict.Add(SortedLetters(currentCorrectWord), currentWord);
+                myCurrentListDict[SortedLetters(currentCorrectWord)] = currentWord;
                 if (!myWordAndOpp.Contains(SortedLetters(currentCorrectWord)))
                 {
                     myWordAndOpp.Insert(0, SortedLetters(currentCorrectWord));

@@ -94,11 +94,13 @@ public class MultiplayerController : RealTimeMultiplayerListener
 					// and leave the scene as it is.
 					if(retrySignin){
 						retrySignin = false;
-						if(TrySignIn(false)){
+						TrySignIn(false, (bool signedIn) => {
+						if(signedIn){
 							StartMatchMaking();
 						}else{
                     Application.LoadLevel("Start");
 					}
+						});
 					}
                 }
             });
@@ -111,7 +113,10 @@ public class MultiplayerController : RealTimeMultiplayerListener
         }
     }
 
-	public  bool TrySignIn(bool IsSilent){
+	/// <summary>
+	/// Sign-in answers later, so the result that counts is the one handed to signedIn.
+	/// </summary>
+	public  bool TrySignIn(bool IsSilent, System.Action<bool> signedIn = null){
 
 		bool loginSuccess=false;
 		if (!PlayGamesPlatform.Instance.localUser.authenticated)
@@ -128,12 +133,14 @@ public class MultiplayerController : RealTimeMultiplayerListener
 						ShowMPStatus("You are not signed in.");
 						loginSuccess=false;
 					}
+					if (signedIn != null) signedIn(success);
 				},IsSilent);
 		}
 		else
 		{
 			ShowMPStatus("We're already signed in");
 			loginSuccess = true;
+			if (signedIn != null) signedIn(true);
 		}
 
 

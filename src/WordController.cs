@@ -34,6 +34,7 @@ public class WordController : MonoBehaviour
 		}
 
 		if (Application.platform == RuntimePlatform.WindowsEditor ||
+			Application.platform == RuntimePlatform.WindowsPlayer ||
 			Application.platform == RuntimePlatform.OSXEditor ||
 			Application.platform == RuntimePlatform.OSXPlayer ||
 		    Application.platform == RuntimePlatform.OSXWebPlayer) {

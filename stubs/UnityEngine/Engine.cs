@@ -10,7 +10,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, OSXWebPlayer, WindowsEditor, IPhonePlayer, Android, WP8Player }
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, OSXWebPlayer, WindowsEditor, WindowsPlayer, IPhonePlayer, Android, WP8Player }
 
     public static class Application
     {
@@ -110,7 +110,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads at once. The app's own StreamingAssets URL maps to Assets/StreamingAssets.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public WWW(string url)
         {
@@ -122,6 +122,9 @@ namespace UnityEngine
 
         public bool isDone => true;
         public byte[] bytes { get; }
+
+        /// <summary>The engine frees the request's buffers here; the stand-in holds none.</summary>
+        public void Dispose() { }
     }
 
     public static class Social

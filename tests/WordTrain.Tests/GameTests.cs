@@ -26,28 +26,24 @@ public class GameTests
     }
 
     [Fact]
-    public void SoloFailsWhenTheQueueIsSpentShortOfThePointsAndAUsedWordScoresNothing()
+    public void SoloFailsWhenTheQueueIsSpentShortOfThePoints()
     {
         Game.Start(language: 1, saved: true);
         Player.Do("click SinglePlay");
         Assert.Equal("Level 1", Game.Text("LevelNumber"));
-        Assert.Matches(@"^Objective: Collect \d+ points of 11 words in 1800 seconds$", Game.Text("Objective"));
+        Assert.Matches(@"^Objective: Collect \d+ points of 10 words in 1800 seconds$", Game.Text("Objective"));
         Player.Do("wait 1");
         Assert.Equal("1799", Game.Text("Clock"));
         var ds = (DataService)Game.Field(Play.Ops, "ds");
         var confirm = (Button)Game.Field(Play.Ops, "Confirm");
         string Cheapest(string word) => ds.GetWordWithTiles(word, word.Substring(0, 1)).Select(w => w.theword).OrderBy(English.GetPoint).First();
-        var firstWord = Play.Word;
 
-        for (int i = 0; i < 11 && !confirm.gameObject.activeSelf; i++)
+        int sent = 0;
+        for (; sent < 11 && !confirm.gameObject.activeSelf; sent++)
             Play.Send(Cheapest(Play.Word));
 
+        Assert.Equal(10, sent);
         Assert.StartsWith("FAILED! Req. Points:", confirm.GetComponentInChildren<Text>().text);
-        Assert.Equal(firstWord, Play.Word);
-        var score = Game.Text("Score");
-        Play.Send(Cheapest(firstWord));
-        Assert.Equal(score, Game.Text("Score"));
-        Assert.Equal("Already used. 0 point", Game.Text("Tip"));
 
         Assert.StartsWith("== wordse ==", Player.Do("click HideDialogEnd"));
         Assert.StartsWith("== Level ==", Player.Do("click Restart"));

@@ -116,6 +116,26 @@ public class MultiplayerTests
 
         Assert.Contains("TAK(", Game.Text("ScrollView3Text"));
         Assert.Contains("SOLEN(", Game.Text("ScrollView3Text"));
+
+        Player.Do("peer AKT;AKT;6");
+        Assert.Contains("AKT(", Game.Text("ScrollView3Text"));
+        Assert.Equal("Bob(6)", Game.Text("Hint3"));
+    }
+
+    [Fact]
+    public void ALetterSetDealtTwiceTakesAnotherWordAndAUsedWordScoresNothing()
+    {
+        Match(first: false);
+        Player.Do("peer " + Queue("STOP"));
+        Play.Send("STOP");
+
+        Play.Send("SPOT");
+        Assert.Equal("Score: 12", Game.Text("Score"));
+        Assert.Contains("SPOT(6)", Game.Text("ScrollView2Text"));
+
+        Play.Send("SPOT");
+        Assert.Equal("Score: 12", Game.Text("Score"));
+        Assert.Equal("Already used. 0 point", Game.Text("Tip"));
     }
 
     [Fact]

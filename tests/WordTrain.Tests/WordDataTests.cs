@@ -35,7 +35,7 @@ public class WordDataTests
     }
 
     [Fact]
-    public void TheSwedishWIsALetterOfItsOwn()
+    public void TheLetterWHasItsOwnPrimeInSwedishAndARarePointInDanish()
     {
         Game.Start("Lookup");
         Player.Do("type Tiles WAT");
@@ -43,6 +43,11 @@ public class WordDataTests
         Player.Do("click SearchButtonClicked");
 
         Assert.StartsWith("Founded 0 ", Game.Text("StatusText"));
+
+        Game.Start("Lookup", language: 3);
+        Player.Do("type Tiles BOWL");
+        Player.Do("click SearchButtonClicked");
+        Assert.Contains("BOWL (15)", Game.Text("ResultText").Split(Environment.NewLine));
     }
 
     [Fact]
@@ -94,6 +99,7 @@ public class WordDataTests
         foreach (var (language, letter) in starts)
         {
             WordSettings.currentSelectLanguage = language;
+            Assert.Null(ds.GetAWord("QQQ"));
             for (int i = 0; i < 20; i++)
                 Assert.StartsWith(letter.Substring(0, 1), ds.GetRandomWord(letter.Substring(0, 1)).theword);
         }
