@@ -9,11 +9,9 @@ public class DataService
 {
     private ISQLiteConnection _connection;
 
-    public DataService(string DatabaseName)
+    public DataService(string dbName)
     {
 
-        var dbName = DatabaseName; 
-        var factory = new Factory();
         string dbPath = string.Format(@"{0}/{1}", Application.persistentDataPath, dbName);
 
         // The bundled database is copied out only when no copy exists yet. Later launches reuse
@@ -34,10 +32,9 @@ public class DataService
 
             Debug.Log("Database written");
         }
-        var filepath = string.Format(@"{0}", dbPath);
 
-        _connection = factory.Create(filepath);  //open database
-        Debug.Log("Final PATH: " + filepath);
+        _connection = new SQLiteConnection(dbPath);  //open database
+        Debug.Log("Final PATH: " + dbPath);
     }
 
     public void CreateDB()
