@@ -138,19 +138,19 @@ public class Lookup : MonoBehaviour {
     {
         switch (WordSettings.currentSelectLanguage)
         {
-            case 0:
+            case (int)LanguageEnum.Swedish:
                 SwedishAlphabetProvider st = new SwedishAlphabetProvider();
                 return st.GetPoint(word);
-            case 1:
+            case (int)LanguageEnum.US:
                 EnglishAlphabetProvider et = new EnglishAlphabetProvider();
                 return et.GetPoint(word);
-            case 2:
+            case (int)LanguageEnum.NL:
                 DutchAlphabetProvider dt = new DutchAlphabetProvider();
                 return dt.GetPoint(word);
-            case 3:
+            case (int)LanguageEnum.DK:
                 DanishAlphabetProvider dat = new DanishAlphabetProvider();
                 return dat.GetPoint(word);
-            case 4:
+            case (int)LanguageEnum.NO:
                 NorwegianAlphabetProvider not = new NorwegianAlphabetProvider();
                 return not.GetPoint(word);
             default:

@@ -130,27 +130,27 @@ public class MainOps : MonoBehaviour
     {
         foreach (var f in flagsSprites)
         {
-            if (f.name == "se" && WordSettings.currentSelectLanguage == 0)
+            if (f.name == "se" && WordSettings.currentSelectLanguage == (int)LanguageEnum.Swedish)
             {
                 Flags.GetComponent<Image>().sprite = f;
                 break;
             }
-            else if (f.name == "us" && WordSettings.currentSelectLanguage == 1)
+            else if (f.name == "us" && WordSettings.currentSelectLanguage == (int)LanguageEnum.US)
             {
                 Flags.GetComponent<Image>().sprite = f;
                 break;
             }
-            else if (f.name == "nl" && WordSettings.currentSelectLanguage == 2)
+            else if (f.name == "nl" && WordSettings.currentSelectLanguage == (int)LanguageEnum.NL)
             {
                 Flags.GetComponent<Image>().sprite = f;
                 break;
             }
-            else if (f.name == "dk" && WordSettings.currentSelectLanguage == 3)
+            else if (f.name == "dk" && WordSettings.currentSelectLanguage == (int)LanguageEnum.DK)
             {
                 Flags.GetComponent<Image>().sprite = f;
                 break;
             }
-            else if (f.name == "no" && WordSettings.currentSelectLanguage == 4)
+            else if (f.name == "no" && WordSettings.currentSelectLanguage == (int)LanguageEnum.NO)
             {
                 Flags.GetComponent<Image>().sprite = f;
                 break;
@@ -473,23 +473,23 @@ public class MainOps : MonoBehaviour
         int point = 0;
         switch (WordSettings.currentSelectLanguage)
         {
-            case 0:
+            case (int)LanguageEnum.Swedish:
                 var swle = new SwedishAlphabetProvider();
                 point = swle.GetPoint(word);
                 break;
-            case 1:
+            case (int)LanguageEnum.US:
                 var eng = new EnglishAlphabetProvider();
                 point = eng.GetPoint(word);
                 break;
-            case 2:
+            case (int)LanguageEnum.NL:
                 var nlEng = new DutchAlphabetProvider();
                 point = nlEng.GetPoint(word);
                 break;
-            case 3:
+            case (int)LanguageEnum.DK:
                 var da = new DanishAlphabetProvider();
                 point = da.GetPoint(word);
                 break;
-            case 4:
+            case (int)LanguageEnum.NO:
                 var no = new NorwegianAlphabetProvider();
                 point = no.GetPoint(word);
                 break;
@@ -792,27 +792,27 @@ public class MainOps : MonoBehaviour
     {
         switch (WordSettings.currentSelectLanguage)
         {
-            case 0:
+            case (int)LanguageEnum.Swedish:
                 letters = Resources.LoadAll<GameObject>("Prefabs/Letters/se");
                 logg.WriteToLog("Count "+letters.Length);
                 LoadFromPrefabsSwedishEnglish();
                 break;
-            case 1:
+            case (int)LanguageEnum.US:
                 letters = Resources.LoadAll<GameObject>("Prefabs/Letters/us");
                 logg.WriteToLog("Count " + letters.Length);
                 LoadFromPrefabsSwedishEnglish();
                 break;
-            case 2:
+            case (int)LanguageEnum.NL:
                 letters = Resources.LoadAll<GameObject>("Prefabs/Letters/nl"); 
                 logg.WriteToLog("Count " + letters.Length);
                 LoadFromPrefabsSwedishEnglish();
                 break;
-            case 3:
+            case (int)LanguageEnum.DK:
                 letters = Resources.LoadAll<GameObject>("Prefabs/Letters/dk");
                 logg.WriteToLog("Count " + letters.Length);
                 LoadFromPrefabsNorwegianDanish();
                 break;
-            case 4:
+            case (int)LanguageEnum.NO:
                 letters = Resources.LoadAll<GameObject>("Prefabs/Letters/no");
                 logg.WriteToLog("Count " + letters.Length);
                 LoadFromPrefabsNorwegianDanish();

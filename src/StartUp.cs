@@ -104,7 +104,7 @@ public class StartUp : MonoBehaviour {
 
 
 		} else {
-			WordSettings.currentSelectLanguage = 0;
+			WordSettings.currentSelectLanguage = (int)LanguageEnum.Swedish;
 		}
 
 	}

@@ -12,7 +12,7 @@ public class WordSettings : MonoBehaviour {
 	/// Overwritten by saved data in Start. It must stay within langDict's values, or
 	/// GetCurrentLanguageString returns "Unknown".
 	/// </summary>
-	public static int currentSelectLanguage = 2;
+	public static int currentSelectLanguage = (int)LanguageEnum.NL;
 
 
 
@@ -21,11 +21,11 @@ public class WordSettings : MonoBehaviour {
 	/// of the toggle objects in the scene.
 	/// </summary>
 	private Dictionary<string, int> langDict = new Dictionary<string, int> {
-		{ "Swedish", 0 },
-		{ "English", 1 },
-		{ "Dutch", 2 },
-		{ "Danish", 3 },
-		{ "Norwegian", 4 }
+		{ "Swedish", (int)LanguageEnum.Swedish },
+		{ "English", (int)LanguageEnum.US },
+		{ "Dutch", (int)LanguageEnum.NL },
+		{ "Danish", (int)LanguageEnum.DK },
+		{ "Norwegian", (int)LanguageEnum.NO }
 	};
 	private Dictionary<string, GameObject> langGameObjects = new Dictionary<string, GameObject>();
 
@@ -216,22 +216,22 @@ public class WordSettings : MonoBehaviour {
 
 		string resultLang = string.Empty;
 		switch (currentSelectLanguage) {
-		case 0:
+		case (int)LanguageEnum.Swedish:
 			resultLang = "Swedish";
 						break;
-		case 1:
+		case (int)LanguageEnum.US:
 		
 			resultLang = "English";
 			break;
-		case 2:
+		case (int)LanguageEnum.NL:
 			
 			resultLang = "Dutch";
 			break;
-		case 3:
+		case (int)LanguageEnum.DK:
 			
 			resultLang = "Danish";
 			break;
-		case 4:
+		case (int)LanguageEnum.NO:
 			resultLang = "Norwegian";
 			break;
 		default:
