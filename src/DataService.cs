@@ -163,8 +163,8 @@ public class DataService
             case (int)LanguageEnum.Swedish:
                 if (string.IsNullOrEmpty(startWith))
                 {
-                    var sweLenth = _connection.Table<wordlist_se>().Count();
-                    randId = new System.Random().Next(1, sweLenth + 1);
+                    var sweLength = _connection.Table<wordlist_se>().Count();
+                    randId = new System.Random().Next(1, sweLength + 1);
                 }
                 else
                 {
@@ -179,8 +179,8 @@ public class DataService
             case (int)LanguageEnum.US:
                 if (string.IsNullOrEmpty(startWith))
                 {
-                    var usLenth = _connection.Table<wordlist_enus>().Count();
-                    randId = new System.Random().Next(1, usLenth + 1);
+                    var usLength = _connection.Table<wordlist_enus>().Count();
+                    randId = new System.Random().Next(1, usLength + 1);
                 }
                 else
                 {
@@ -203,8 +203,8 @@ public class DataService
             case (int)LanguageEnum.DK:
                 if (string.IsNullOrEmpty(startWith))
                 {
-                    var lenth = _connection.Table<wordlist_dk>().Count();
-                    randId = new System.Random().Next(1, lenth + 1);
+                    var length = _connection.Table<wordlist_dk>().Count();
+                    randId = new System.Random().Next(1, length + 1);
                 }
                 else
                 {
@@ -215,8 +215,8 @@ public class DataService
             case (int)LanguageEnum.NO:
                 if (string.IsNullOrEmpty(startWith))
                 {
-                    var lenth = _connection.Table<wordlist_no>().Count();
-                    randId = new System.Random().Next(1, lenth + 1);
+                    var length = _connection.Table<wordlist_no>().Count();
+                    randId = new System.Random().Next(1, length + 1);
                 }
                 else
                 {
@@ -260,13 +260,13 @@ public class DataService
             case (int)LanguageEnum.Swedish:
                 var se = new Assets.Scripts.SwedishAlphabetProvider();
                 Debug.Log("inputword " + inputWord);
-                var srtWordSe = se.GetPrime(inputWord);
+                var bignumberSe = se.GetPrime(inputWord);
                 // Quotes in startChar are doubled so they stay inside the SQL string literal.
                 // Words are returned longest first, at most 20.
                 var qry = string.Format("Select * from wordlist_se where " +
                   " theword LIKE '{0}%' AND {1}%bignumber=0" +
                   "  order by thelen " +
-                  " DESC limit 20", (startChar ?? string.Empty).Replace("'", "''"), srtWordSe);
+                  " DESC limit 20", (startChar ?? string.Empty).Replace("'", "''"), bignumberSe);
                 Debug.Log(qry);
                 return _connection.Query<wordlist>(qry);
             case (int)LanguageEnum.US:
@@ -348,49 +348,49 @@ public class DataService
     /// Builds the SQL for the tile-and-board search. Every filter is joined with AND, and results
     /// come back longest first, at most 50 rows.
     /// </summary>
-    private string QueryBuilder(string wordlist_name, Assets.Scripts.IAlphabetProvider alphaBetP, string inputTiles, string inputBoards, string startChar, string endChar, string inputLength)
+    private string QueryBuilder(string tableName, Assets.Scripts.IAlphabetProvider alphabetProvider, string inputTiles, string inputBoards, string startChar, string endChar, string inputLength)
     {
         Debug.Log("inputword " + inputTiles);
         //These strings build up the main query. It could have been done in more efficient way but here its building up all parameters together. 
 
-        string qry = string.Format("Select * from  {0} where ", wordlist_name);
+        string qry = string.Format("Select * from  {0} where ", tableName);
 
         // Only the first character of the start and end inputs is used, upper-cased because GLOB
         // compares case-sensitively.
-        string param1 = string.IsNullOrEmpty(startChar) ? string.Empty : startChar.ToUpper()[0].ToString();
-        string param2 = string.IsNullOrEmpty(endChar) ? string.Empty : endChar.ToUpper()[0].ToString();
+        string startLetter = string.IsNullOrEmpty(startChar) ? string.Empty : startChar.ToUpper()[0].ToString();
+        string endLetter = string.IsNullOrEmpty(endChar) ? string.Empty : endChar.ToUpper()[0].ToString();
 
 
-        string inbText = string.IsNullOrEmpty(inputBoards) ? string.Empty : inputBoards.ToUpper();
+        string boardLetters = string.IsNullOrEmpty(inputBoards) ? string.Empty : inputBoards.ToUpper();
 
         // Start letter, then the board letters as one unbroken run anywhere, then the end letter.
         // For example, start "s", board "at", end "e" gives 'S*AT*E'.
-        string paramSeq = string.Format(" theword GLOB '{0}*{1}*{2}' AND ", param1.Replace("'", "''"), inbText.Replace("'", "''"), param2.Replace("'", "''"));
+        string letterPattern = string.Format(" theword GLOB '{0}*{1}*{2}' AND ", startLetter.Replace("'", "''"), boardLetters.Replace("'", "''"), endLetter.Replace("'", "''"));
 
         //Only append startchar and endchar when either is available
-        if (param1.Length + param2.Length + inbText.Length > 0)
+        if (startLetter.Length + endLetter.Length + boardLetters.Length > 0)
         {
-            qry += paramSeq;
+            qry += letterPattern;
         }
         if (!string.IsNullOrEmpty(inputTiles))
         {
             // A word matches when its stored bignumber divides this product. For example, a
             // product of 30 matches stored values 2, 3, 5, 6, 10, 15 and 30.
-            var bignumber = alphaBetP.GetPrime(inputTiles);
+            var bignumber = alphabetProvider.GetPrime(inputTiles);
             //Consider board text as well
             if (!string.IsNullOrEmpty(inputBoards))
             {
                 // The board, start and end letters must be in the word too, so their values are
                 // multiplied in alongside the tiles.
-                bignumber *= alphaBetP.GetPrime(inputBoards);
+                bignumber *= alphabetProvider.GetPrime(inputBoards);
             }
-            if (!string.IsNullOrEmpty(param1))
+            if (!string.IsNullOrEmpty(startLetter))
             {
-                bignumber *= alphaBetP.GetPrime(param1);
+                bignumber *= alphabetProvider.GetPrime(startLetter);
             }
-            if (!string.IsNullOrEmpty(param2))
+            if (!string.IsNullOrEmpty(endLetter))
             {
-                bignumber *= alphaBetP.GetPrime(param2);
+                bignumber *= alphabetProvider.GetPrime(endLetter);
             }
             // A "?" is tried as every letter in turn: one divisibility test per letter value,
             // joined with OR, so a single row needs to pass only one of them.
@@ -399,7 +399,7 @@ public class DataService
                 qry += " ( ";
                 int iCounter = 0;
                 //If input has ? symbol, then take any possiblity from letter set.
-                foreach (var kvp in alphaBetP.GetPrimeDict())
+                foreach (var kvp in alphabetProvider.GetPrimeDict())
                 {
                     //Only apply "OR" when its not initial item.
                     if (iCounter > 0)

@@ -271,9 +271,9 @@ public class MainOps : MonoBehaviour
         {
             return false;
         }
-        string testString = MultiplayerController.Instance.ReceivedMsg;
+        string receivedMsg = MultiplayerController.Instance.ReceivedMsg;
 
-        if (!string.IsNullOrEmpty(testString))
+        if (!string.IsNullOrEmpty(receivedMsg))
         {
             if (GetQueueFromOthers() == false)
             {
@@ -482,8 +482,8 @@ public class MainOps : MonoBehaviour
                 point = eng.GetPoint(word);
                 break;
             case (int)LanguageEnum.NL:
-                var nlEng = new DutchAlphabetProvider();
-                point = nlEng.GetPoint(word);
+                var nl = new DutchAlphabetProvider();
+                point = nl.GetPoint(word);
                 break;
             case (int)LanguageEnum.DK:
                 var da = new DanishAlphabetProvider();
@@ -825,10 +825,10 @@ public class MainOps : MonoBehaviour
         Debug.Log("Loadding Danish or Norwegian");
         int loadedCount = 0;
         gameObjectDict.Clear();
-        var normanAlphabet = new DanishAlphabetProvider();
+        var danishAlphabet = new DanishAlphabetProvider();
         foreach (var go in letters)
         {
-            foreach (char c in normanAlphabet.GetDanishAlphabet())
+            foreach (char c in danishAlphabet.GetDanishAlphabet())
             {
                 if ((go.name.ToUpper().StartsWith(c.ToString())) &&
                     (!gameObjectDict.ContainsKey(c)) &&
@@ -907,7 +907,7 @@ public class MainOps : MonoBehaviour
         logg.WriteToLog("Loading data in "+(ticks1-ticks0));
     }
 
-    wordlist GetRamdonWord(string startWith)
+    wordlist GetRandomWord(string startWith)
     {
         string str = string.Empty;
         if (!string.IsNullOrEmpty(startWith))
@@ -980,7 +980,7 @@ public class MainOps : MonoBehaviour
             }
             else
             {
-                wordlist w = GetRamdonWord(lastWord);
+                wordlist w = GetRandomWord(lastWord);
                 currentCorrectWord = w.theword;
             }
            
@@ -1011,9 +1011,9 @@ public class MainOps : MonoBehaviour
                 float yy = camHeight / (numbBlockHeight * 1.92f);
                 wObj.gameObj.transform.localScale = new Vector3(xx, yy, 0f);
 
-                float m_xPos = (v3BottomLeft.x + (xSpace / 2)) + (xSpace * (iCountingTemp % numBlock));
-                float m_yPos = (v3BottomLeft.y + ySpace) + (((iCountingTemp++) / 6) * ySpace * 0.5f);
-                wObj.gameObj.transform.position = new Vector3(m_xPos, m_yPos, 10f);
+                float xPos = (v3BottomLeft.x + (xSpace / 2)) + (xSpace * (iCountingTemp % numBlock));
+                float yPos = (v3BottomLeft.y + ySpace) + (((iCountingTemp++) / 6) * ySpace * 0.5f);
+                wObj.gameObj.transform.position = new Vector3(xPos, yPos, 10f);
                 
                 wObj.org = wObj.gameObj.transform.position;
                 wObj.isOnShelf = 0;
@@ -1277,16 +1277,16 @@ public class MainOps : MonoBehaviour
 
     bool GetQueueFromOthers()
     {
-        string testString = MultiplayerController.Instance.ReceivedMsg;
-        Debug.Log("Get "+testString+ " with time "+Time.realtimeSinceStartup);
-        if (string.IsNullOrEmpty(testString))
+        string receivedMsg = MultiplayerController.Instance.ReceivedMsg;
+        Debug.Log("Get "+receivedMsg+ " with time "+Time.realtimeSinceStartup);
+        if (string.IsNullOrEmpty(receivedMsg))
         {
             return false;
         }
-        if (testString.Contains("QueueList"))
+        if (receivedMsg.Contains("QueueList"))
         {
             string[] strSep = { ";QueueList;" };
-            string[] word = testString.Split(strSep, StringSplitOptions.RemoveEmptyEntries);
+            string[] word = receivedMsg.Split(strSep, StringSplitOptions.RemoveEmptyEntries);
             string[] tempWords = word[0].Split(';');
             otherDisplayName = word[1];
             Hint3.text = otherDisplayName;
@@ -1325,7 +1325,7 @@ public class MainOps : MonoBehaviour
         currentWordQueue.Clear();
         for (int i=0; i<100;i++)
         {
-            wordlist w = GetRamdonWord(lastWord);
+            wordlist w = GetRandomWord(lastWord);
             currentWordQueue.Enqueue(w.theword);
         }
     }

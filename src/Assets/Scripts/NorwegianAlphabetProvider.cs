@@ -10,7 +10,7 @@ namespace Assets.Scripts
     public class NorwegianAlphabetProvider : IAlphabetProvider
     {
         #region Consts and variables
-        private const string Norwegian = "ABCDEFGHIJKLMNOPQRSTUVWXYZÆØÅ";
+        private const string NorwegianAlphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZÆØÅ";
 
         private Dictionary<Char, int> NorwegianPoint = new Dictionary<char, int>
         {
@@ -92,7 +92,7 @@ namespace Assets.Scripts
 
         public IEnumerable<Char> GetNorwegianAlphabet()
         {
-            foreach (char c in Norwegian)
+            foreach (char c in NorwegianAlphabet)
             {
                 yield return c;
             }
