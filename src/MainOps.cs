@@ -173,7 +173,7 @@ public class MainOps : MonoBehaviour
         nextTrainPos = new Vector3(currTrainPos.x + 1, currTrainPos.y, currTrainPos.z);
         nextTrainSuccessPos = new Vector3(currTrainPos.x + trainLength, currTrainPos.y, currTrainPos.z);
 
-        train2 = Instantiate(train) as GameObject;
+        train2 = Instantiate(train);
         train2.transform.position = new Vector3(currTrainPos.x - trainLength, currTrainPos.y, currTrainPos.z);
         nextTrain2SuccessPos = new Vector3(train2.transform.position.x + trainLength, currTrainPos.y, currTrainPos.z);
         currTrain2Pos = train2.transform.position;
@@ -393,7 +393,6 @@ public class MainOps : MonoBehaviour
             if (wo.isOnShelf == 2)
             {
                 Vector3 toPoint = new Vector3(wo.des.x + (train1size.x), wo.des.y, wo.des.z);
-                Vector3 toPoint2 = new Vector3(wo.des.x + (2 * train1size.x), wo.des.y, wo.des.z);
                 StartCoroutine(MoveObject(wo.gameObj.transform, wo.des, toPoint, 0.6f));
                 break;
             }
@@ -520,7 +519,6 @@ public class MainOps : MonoBehaviour
                             return;
                         }
 
-                        BoxCollider2D bc = window.GetComponent<BoxCollider2D>();
                         Vector2 offSet = window.GetComponent<BoxCollider2D>().offset;
 
                         wo.des = new Vector3((window.transform.position.x + offSet.x) * train.transform.localScale.x,
@@ -771,7 +769,7 @@ public class MainOps : MonoBehaviour
                 return;
             }
 
-            GameObject x = Instantiate(go) as GameObject;
+            GameObject x = Instantiate(go);
             x.transform.position = go.transform.position;
             trainWindowDict.Add(str, x);
         }
@@ -823,7 +821,6 @@ public class MainOps : MonoBehaviour
     private void LoadFromPrefabsNorwegianDanish()
     {
         Debug.Log("Loadding Danish or Norwegian");
-        int loadedCount = 0;
         gameObjectDict.Clear();
         var danishAlphabet = new DanishAlphabetProvider();
         foreach (var go in letters)
@@ -841,7 +838,6 @@ public class MainOps : MonoBehaviour
                     wObj.theChar = c;
                     wObj.isOnShelf = -1;
                     gameObjectDict.Add(c, wObj);
-                    loadedCount++;
                     break;
                 }
                 else if ((c == 'Æ') && (!gameObjectDict.ContainsKey(c)) && (go.gameObject.name == "1a"))
@@ -851,7 +847,6 @@ public class MainOps : MonoBehaviour
                     wObj.theChar = c;
                     wObj.isOnShelf = -1;
                     gameObjectDict.Add(c, wObj);
-                    loadedCount++;
                     break;
                 }
                 else if ((c == 'Ø') && (!gameObjectDict.ContainsKey(c)) && (go.gameObject.name == "2o"))
@@ -861,7 +856,6 @@ public class MainOps : MonoBehaviour
                     wObj.theChar = c;
                     wObj.isOnShelf = -1;
                     gameObjectDict.Add(c, wObj);
-                    loadedCount++;
                     break;
                 }
             }
@@ -871,7 +865,6 @@ public class MainOps : MonoBehaviour
 
     private void LoadFromPrefabsSwedishEnglish()
     {
-        int loadedCount = 0;
         Debug.Log("Loadding Swedish or English");
         gameObjectDict.Clear();
         var swedishAlphabet = new SwedishAlphabetProvider();
@@ -890,7 +883,6 @@ public class MainOps : MonoBehaviour
                     wObj.theChar = c;
                     wObj.isOnShelf = -1;
                     gameObjectDict.Add(c, wObj);
-                    loadedCount++;
                     break;
                 }
             }
@@ -986,8 +978,6 @@ public class MainOps : MonoBehaviour
            
         }
         
-        float num = Camera.main.orthographicSize * -1.0f;
-        float xWidth = Camera.main.orthographicSize * -1.0f * Camera.main.aspect;
         Vector3 v3BL = new Vector3(0, 0, -10f);
         v3BottomLeft = Camera.main.ViewportToWorldPoint(v3BL);
 
@@ -1005,7 +995,7 @@ public class MainOps : MonoBehaviour
             if (gameObjectDict.ContainsKey(ch))
             {
                 var wObj = new WordObject();
-                wObj.gameObj = Instantiate(gameObjectDict[ch].gameObj) as GameObject;
+                wObj.gameObj = Instantiate(gameObjectDict[ch].gameObj);
  
                 float xx = camWidth / (numBlock * 1.08f);
                 float yy = camHeight / (numbBlockHeight * 1.92f);
@@ -1019,7 +1009,6 @@ public class MainOps : MonoBehaviour
                 wObj.isOnShelf = 0;
                 wObj.theChar = ch;
                 lstWordGameObjects.Add(wObj);
-                num += 1.0f;
             }
 
         }
@@ -1067,7 +1056,6 @@ public class MainOps : MonoBehaviour
 
                 word.des = new Vector3((window.transform.position.x + offSet.x) * train.transform.localScale.x-train1size.x,
                     (window.transform.position.y + offSet.y) * train.transform.localScale.y, 5);
-                Vector3 halfPos = new Vector3(word.des.x - train1size.x, word.des.y, word.des.z);
                 word.gameObj.transform.position = word.des;
 
                 float trx = train.transform.localScale.x;

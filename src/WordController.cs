@@ -29,7 +29,7 @@ public class WordController : MonoBehaviour
 			if(Input.touchCount > 0)
 			{
 				if(Input.GetTouch(0).phase == TouchPhase.Began)
-					CheckTouch((Vector3)Input.GetTouch(0).position, "began");
+					CheckTouch(Input.GetTouch(0).position, "began");
 			}
 		}
 
